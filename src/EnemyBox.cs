@@ -106,6 +106,7 @@ public class EnemyBox : Box
     {
         GameController.Instance.ZombieKilled();
         grid.boxGrid[x, y] = null;
+        EnemyDeadParticleFactory.Instance.GetInstance().PlayAt(transform.position, ++GameController.Instance.KilledEnemyNumberTurn);
         GamePlaySound.Instance.PlayOneShot(GamePlaySound.Instance.zombieDeadClip);
         mCollider.enabled = false;
         gameObject.SetActive(false);
@@ -131,7 +132,7 @@ public class EnemyBox : Box
 
     public Color GetHealthBarColor()
     {
-        return Color.white;
+        return healthText.color;
     }
 
 }

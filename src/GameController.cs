@@ -429,6 +429,17 @@ public class GameController : MonoBehaviour
 
     #region Save game && Continue
 
+    /// <summary>
+    /// The run is saved when the app is paused during play.
+    /// </summary>
+    void OnApplicationPause(bool pause)
+    {
+        if (pause && !isPause)
+        {
+            SaveGame();
+        }
+    }
+
     void SaveGame()
     {
         GameInfo.MContinueSaveGame.Value = true;

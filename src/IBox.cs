@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a factory of grid boxes.
+/// </summary>
+public interface IBox
+{
+}

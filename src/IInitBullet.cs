@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IInitBullet
+{
+    void Init(Sprite sprite, float damage);
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Wave settings asset; nothing reads it yet, so it holds nothing.
+/// </summary>
+public class WaveConfig : ScriptableObject
+{
+}
