@@ -135,7 +135,7 @@ public static class Scene
     }
 
     /// <summary>Sets a serialized field, private ones of base classes too.</summary>
-    static void Set(object target, string name, object value)
+    public static void Set(object target, string name, object value)
     {
         var type = target.GetType();
         while (type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null) type = type.BaseType;
