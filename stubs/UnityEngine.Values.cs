@@ -85,8 +85,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { angle = ((z % 360) + 360) % 360 };
 
-        public Vector3 eulerAngles => new Vector3(0, 0, angle);
-
         public static Quaternion Inverse(Quaternion rotation) => Euler(0, 0, -rotation.angle);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => Euler(0, 0, a.angle + b.angle);
@@ -114,8 +112,6 @@ namespace UnityEngine
         public static Color green => new Color(0, 1, 0);
         public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color red => new Color(1, 0, 0);
-
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public static class Mathf

@@ -88,7 +88,7 @@ public class PartsTests : SceneTest
         fixedRotate.transform.localPosition = new Vector3(5, 5);
         EngineHost.Step();
 
-        Assert.Equal(0, fixedRotate.transform.rotation.eulerAngles.z, 3);
+        Assert.Equal(Quaternion.identity, fixedRotate.transform.rotation);
         Assert.Equal(1, fixedRotate.transform.localPosition.x);
         Assert.Equal(0, fixedRotate.transform.localPosition.y);
     }

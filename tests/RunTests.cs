@@ -79,7 +79,7 @@ public class RunTests : SceneTest
     }
 
     [Fact]
-    public void TheSecondWaveAlwaysHoldsAnEnemy()
+    public void WaveOneAlwaysHoldsAnEnemy()
     {
         StartRun();
         for (int seed = 0; seed < 40; seed++)
