@@ -137,9 +137,13 @@ public static class Scene
     /// <summary>Sets a serialized field, private ones of base classes too.</summary>
     public static void Set(object target, string name, object value)
     {
-        var type = target.GetType();
-        while (type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null) type = type.BaseType;
-        type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        FieldInfo field = null;
+        for (var type = target.GetType(); field == null; type = type.BaseType)
+        {
+            field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+
+        field.SetValue(target, value);
     }
 
     static T BoxPrefab<T>(BoxType type, bool trigger) where T : Box
