@@ -69,9 +69,9 @@ public class GreatText : MonoBehaviour
         Tween tweenIn = mImage.transform.DOScale(1.5f, inDuration).SetEase(easeIn);
 
         Tween tweenOut1 = mImage.transform.DOMoveY(Distance, outDuration).SetEase(easeOut).SetRelative()
-            .SetDelay(mainDuration);
+            .SetDelay(mainDuration).Pause();
 
-        Tween tweenOut2 = mImage.DOFade(0, outDuration).SetDelay(mainDuration).SetEase(easeOut);
+        Tween tweenOut2 = mImage.DOFade(0, outDuration).SetDelay(mainDuration).SetEase(easeOut).Pause();
 
         tweenIn.Play().OnComplete(() =>
         {

@@ -58,10 +58,10 @@ public class Grid : MonoBehaviour
         iceTurn--;
         if (iceTurn >= 0)
         {
-            OnMoveBoxEnd?.Invoke();
             iceTurnText.text = iceTurn.ToString();
             if (iceTurn > 0)
             {
+                OnMoveBoxEnd?.Invoke();
                 return;
             }
             else

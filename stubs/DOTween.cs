@@ -1,6 +1,6 @@
 // Stand-in for DOTween (namespace DG.Tweening): a small working replacement. Tweens start by
-// themselves, are driven every frame by the engine stand-in on scaled time, take their start value
-// when they begin (after any delay) and end exactly on their end value.
+// themselves unless paused, are driven every frame by the engine stand-in on scaled time, take
+// their start value when they begin (after any delay) and end exactly on their end value.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace DG.Tweening
         int loops = 1;
         LoopType loopType;
         Ease ease;
-        bool relative;
+        bool relative, paused;
         TweenCallback onComplete;
         internal bool killed;
 
@@ -55,13 +55,14 @@ namespace DG.Tweening
         public Tween SetRelative(bool value = true) { relative = value; return this; }
         public Tween OnComplete(TweenCallback callback) { onComplete = callback; return this; }
 
-        /// <summary>Tweens play by themselves; this changes nothing.</summary>
-        public Tween Play() => this;
+        /// <summary>A paused tween, its delay included, stands still until Play.</summary>
+        public Tween Pause() { paused = true; return this; }
+        public Tween Play() { paused = false; return this; }
 
         internal void Update(float deltaTime)
         {
             if (target is UnityEngine.Object unityObject && !unityObject) killed = true;
-            if (killed) return;
+            if (killed || paused) return;
             elapsed += deltaTime;
             if (elapsed < delay) return;
             apply = apply ?? begin(relative);

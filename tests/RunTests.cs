@@ -458,6 +458,7 @@ public class RunTests : SceneTest
         Spawn(1);
         Assert.Equal("0", game.grid.iceTurnText.text);
         Assert.Contains(Boxes, box => box.y == 7);
+        Assert.Equal(2, game.Score);
         Assert.All(Boxes, box => Assert.False(box.Ice.activeSelf));
         EngineHost.Run(1);
         Assert.False(game.grid.IceImage.activeSelf);
@@ -504,7 +505,7 @@ public class RunTests : SceneTest
 
         EngineHost.Run(0.55f);
         Assert.Equal(1.5f, image.transform.localScale.x);
-        EngineHost.Run(0.7f);
+        EngineHost.Run(1.2f);
         Assert.True(image.transform.position.y > great.transform.position.y);
         Assert.InRange(image.color.a, 0.01f, 0.99f);
         EngineHost.Run(0.5f);
