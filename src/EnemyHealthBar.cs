@@ -14,8 +14,7 @@ public class EnemyHealthBar : MonoBehaviour
 
     public void DisplayEnemyHealthBar(int Health,int HealthMax)
     {
-        string healthStr;
-        healthStr = Health.ToString();
+        string healthStr = Health.ToString();
         // Zero or negative health shows no number.
         if (Health<1)
         {

@@ -350,8 +350,7 @@ public class Grid : MonoBehaviour
 
     public float GetRowY(int row)
     {
-        var pos_y = transform.position.y + row * CellSize;
-        return pos_y;
+        return transform.position.y + row * CellSize;
     }
 
     #region  SaveGame
