@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A short message over the player; a new message restarts the while it stays shown.
+/// A short message over the player; a new message restarts the time it stays shown.
 /// </summary>
 public class PlayerSayText : MonoBehaviour
 {
