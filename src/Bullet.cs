@@ -75,7 +75,7 @@ public class Bullet : AbstractBullet
                 var speed = rib.velocity.magnitude;
                 // Adds a downward push of a third of the speed, then restores the speed; e.g.
                 // speed 9 gives (vx, vy-3) rescaled to 9.
-                var newVelocity = (rib.velocity + Vector2.down * (rib.velocity.magnitude / 3f));
+                var newVelocity = (rib.velocity + Vector2.down * (speed / 3f));
                 rib.velocity = newVelocity.normalized * speed;
             }
 
